@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Both methods are empty, so the component has no behaviour.
+/// </summary>
+public class HowToPlay : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+}
