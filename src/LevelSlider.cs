@@ -125,9 +125,7 @@ public class LevelSlider : MonoBehaviour {
 
 	IEnumerator DisplaceCoroutine(RectTransform r, float dir) {
 		
-		// The step is fixed at 480 rather than imagesDistance, so the two only line up while
-		// imagesDistance stays 480.
-		float offset = -dir * 480f;
+		float offset = -dir * imagesDistance;
 
 
 		float sourceX = r.anchoredPosition.x;
@@ -192,8 +190,8 @@ public class LevelSlider : MonoBehaviour {
 	}
 
 	IEnumerator FadeScaleAndStart(string levelName) {
-		// Always scales child 0, whatever level was chosen.
-		Transform selectedGO = transform.GetChild(0);
+		// Found by name, since DistanceScaler reorders the children.
+		Transform selectedGO = transform.FindChild("Level " + currentIndex);
 		// The DistanceScaler is disabled so it does not override the LeanTween scale.
 		selectedGO.GetComponent<DistanceScaler>().enabled = false;
 

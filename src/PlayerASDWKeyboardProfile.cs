@@ -53,6 +53,7 @@ public class PlayerASDWKeyboardProfile : UnityInputDeviceProfile
 			new InputControlMapping
 			{
 				Handle = "Arrow Keys X",
+				Target = InputControlType.LeftStickX,
 				Source = KeyCodeAxis( KeyCode.S, KeyCode.F )
 			},
 			new InputControlMapping

@@ -112,7 +112,7 @@ public class PlayerController : MonoBehaviour {
         else {
             transform.position = initialPosition;
         }
-        RotateTo(player == Player.Player1 ? 1 : -1);
+        RotateTo(player == Player.P01 ? 1 : -1);
 
         if (GameController.Instance != null) {
             targetGoalPosition = GameController.Instance.PositionForPlayerTargetGoal(player);

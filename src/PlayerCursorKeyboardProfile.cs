@@ -51,6 +51,7 @@ public class PlayerCursorKeyboardProfile : UnityInputDeviceProfile
 			new InputControlMapping
 			{
 				Handle = "Arrow Keys X",
+				Target = InputControlType.LeftStickX,
 				Source = KeyCodeAxis( KeyCode.LeftArrow, KeyCode.RightArrow )
 			},
 			new InputControlMapping

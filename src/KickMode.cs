@@ -1,0 +1,1 @@
+public enum KickMode { NORMAL, SUPER }

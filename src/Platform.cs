@@ -1,0 +1,1 @@
+public enum Platform { Desktop, Keyboard, OUYA, GameStick, FireTV }

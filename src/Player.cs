@@ -1,0 +1,1 @@
+public enum Player { None, P01, P02 }

@@ -1,0 +1,1 @@
+public enum VirtualControllerType { Gamepad, Keyboard, Touch, AI }
