@@ -31,6 +31,8 @@ public static class MatchScene
 		game.p2PowerBar = PowerBar("P2Bar", Color.blue);
 		game.gameOverCanvas = new GameObject("GameOverCanvas");
 		game.gameOverCanvas.AddComponent<PlayAgainButton>();
+		InGamePauseButton pause = Add<InGamePauseButton>("PauseButton");
+		pause.pauseCanvas = new GameObject("PauseCanvas");
 		game.p1Goal = Goal("P1Goal", -8.6f, Player.P02).gameObject;
 		game.p2Goal = Goal("P2Goal", 8.6f, Player.P01).gameObject;
 		Ball();

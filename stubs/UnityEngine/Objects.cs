@@ -43,7 +43,8 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		internal bool activeSelf = true, persistent, prefab;
+		internal bool isActive = true, persistent, prefab;
+		public bool activeSelf { get { return isActive; } }
 		internal readonly List<Component> components = new List<Component>();
 
 		public GameObject() : this("New Game Object") { }
@@ -57,7 +58,7 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return isActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool IsPrefab { get { return prefab || (transform.parent != null && transform.parent.gameObject.IsPrefab); } }
 
 		internal Component Attach(Component c)
@@ -95,9 +96,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			if (activeSelf == value) return;
+			if (isActive == value) return;
 			bool was = activeInHierarchy;
-			activeSelf = value;
+			isActive = value;
 			if (!World.building && !IsPrefab && was != activeInHierarchy) World.ActiveChanged(this, value);
 		}
 

@@ -162,7 +162,7 @@ namespace UnityEngine
 
 		static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
 		{
-			GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+			GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, isActive = source.isActive };
 			map[source] = copy;
 			if (source.transform is RectTransform)
 			{
