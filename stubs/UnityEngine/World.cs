@@ -146,6 +146,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
 		{
+			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneObject(source, map);
