@@ -9,6 +9,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Host.Reset();
+		Host.AddScene("00_MainMenu", MenuTests.MainMenu);
 		MatchScene.Register();
 	}
 
