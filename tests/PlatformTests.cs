@@ -125,7 +125,7 @@ public class PlatformTests : GameTest
 		Host.Run(1f);
 		Assert.NotEqual(x, p1.transform.position.x, 1);
 
-		Host.Load("Menu players");
+		Host.Load("01_GameNormalGoals");
 		Host.Step();
 		Assert.Same(spawner, Assert.Single(Object.FindObjectsOfType<PlayersSpawner>()));
 	}
