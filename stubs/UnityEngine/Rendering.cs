@@ -102,6 +102,7 @@ namespace UnityEngine
 		public float startSpeed = 1f;
 		public int maxParticles = 1000;
 		public bool loop = true;
+		public bool playOnAwake;
 		public float duration = 5f;
 		public bool isPlaying { get; private set; }
 		[NonSerialized] List<Particle> particles = new List<Particle>();

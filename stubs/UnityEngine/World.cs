@@ -78,6 +78,8 @@ namespace UnityEngine
 
 		internal static void Activate(Component c)
 		{
+			ParticleSystem ps = c as ParticleSystem;
+			if (ps != null && ps.playOnAwake && IsLive(c.gameObject)) ps.Play();
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || b.awoken || !IsLive(c.gameObject)) return;
 			b.awoken = true;
