@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static bool runInBackground = true;
 		internal static bool quit;
 		public static string loadedLevelName { get { return World.levelName; } }
-		public static int loadedLevel { get { return World.levelIndex; } }
 		/// <summary>As in Unity, the level loads once the current frame has ended.</summary>
 		public static void LoadLevel(string name) { World.pendingLevel = name; }
 		public static void LoadLevel(int index) { World.pendingLevel = index; }
@@ -57,7 +56,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static float GetFloat(string key, float defaultValue = 0) { object v; return values.TryGetValue(key, out v) ? (float)v : defaultValue; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		internal static void Reset() { values.Clear(); }
 	}
 

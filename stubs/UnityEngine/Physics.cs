@@ -58,15 +58,12 @@ namespace UnityEngine
 		public ContactPoint2D[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
@@ -162,7 +159,7 @@ namespace UnityEngine
 				float near = 0, far = distance;
 				if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref near, ref far) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref near, ref far)) continue;
 				if (best.collider == null || near < best.distance)
-					best = new RaycastHit2D { collider = c, distance = near, point = origin + d * near };
+					best = new RaycastHit2D { collider = c, distance = near };
 			}
 			return best;
 		}
