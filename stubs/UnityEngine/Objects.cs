@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return World.Live().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
+			return World.LiveComponents<Component>().Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
 		}
 	}
 
