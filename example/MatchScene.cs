@@ -111,10 +111,10 @@ public static class MatchScene
 		ball.GetComponent<CircleCollider2D>().bounciness = 0.6f;
 		ball.AddComponent<Animator>();
 		BallController controller = ball.AddComponent<BallController>();
+		Particles("KickParticles", ball.transform);
 		ball.AddComponent<BallShowAndHide>().hideParticles = Particles("HideParticles", ball.transform);
 		At("BallSprite", 0f, 0f, ball.transform).AddComponent<SpriteRenderer>();
 		ball.AddComponent<BallDeformation>();
-		Particles("KickParticles", ball.transform);
 		ball.AddComponent<BallParticlesController>();
 		return controller;
 	}

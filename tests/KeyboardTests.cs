@@ -44,6 +44,6 @@ public class KeyboardTests : GameTest
 		PlaceBall(punch.position.x, punch.position.y);
 		Hold(KeyCode.K, 0.05f);
 		Assert.True(Ball.rigidbody2D.velocity.x < -5f);
-		Assert.Equal(Color.blue, Ball.GetComponentInChildren<ParticleSystem>().startColor);
+		Assert.Equal(Color.blue, Ball.transform.FindChild("KickParticles").GetComponent<ParticleSystem>().startColor);
 	}
 }

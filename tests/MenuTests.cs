@@ -9,8 +9,9 @@ public class MenuTests : GameTest
 	/// <summary>The main menu: the fade, the tournament, input and the level carousel.</summary>
 	public static void MainMenu()
 	{
-		MatchScene.Add<FadeController>("Fade").fadeImage = MatchScene.Add<Image>("FadeImage");
-		GameObject.Find("FadeImage").GetComponent<Image>().color = Color.clear;
+		FadeController fade = MatchScene.Add<FadeController>("Fade");
+		fade.fadeImage = MatchScene.At("FadeImage", 0f, 0f, fade.transform).AddComponent<Image>();
+		fade.fadeImage.color = Color.clear;
 		MatchScene.Add<TournamentController>("Tournament").gameLevels = new[] { "01_GameNormalGoals", "01_GameShrinkingGoals", "01_GameBasketGoals" };
 		MatchScene.Add<InputController>("InputController");
 		DescriptionUpdater updater = MatchScene.Add<DescriptionUpdater>("Description");

@@ -65,8 +65,9 @@ public class PlayerMovesTests : GameTest
 		Host.Step();
 		Host.Release(KeyCode.A);
 		Assert.True(Ball.rigidbody2D.velocity.x > 5f && Ball.rigidbody2D.velocity.y > 5f);
-		Assert.Equal(Color.red, Ball.GetComponentInChildren<ParticleSystem>().startColor);
-		Assert.True(Ball.GetComponentInChildren<ParticleSystem>().isPlaying);
+		ParticleSystem kickParticles = Ball.transform.FindChild("KickParticles").GetComponent<ParticleSystem>();
+		Assert.Equal(Color.red, kickParticles.startColor);
+		Assert.True(kickParticles.isPlaying);
 		Assert.Contains("fireFoot", P(Player.P01).GetComponent<Animator>().triggers);
 		Assert.Contains(SoundManager.Played, p => p.Key.name == "Kick01");
 	}
