@@ -20,6 +20,14 @@ public abstract class GameTest
 
 	protected static GameObject Ball { get { return GameObject.FindGameObjectWithTag("Ball"); } }
 
+	/// <summary>Presses a key for one frame.</summary>
+	protected static void PressOnce(KeyCode key)
+	{
+		Host.Press(key);
+		Host.Step();
+		Host.Release(key);
+	}
+
 	protected static void Hold(KeyCode key, float seconds)
 	{
 		Host.Press(key);

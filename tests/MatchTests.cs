@@ -86,18 +86,14 @@ public class MatchTests : GameTest
 		GameObject canvas = Object.FindObjectOfType<InGamePauseButton>().pauseCanvas;
 		Assert.False(canvas.activeSelf);
 
-		Host.Press(KeyCode.Escape);
-		Host.Step();
-		Host.Release(KeyCode.Escape);
+		PressOnce(KeyCode.Escape);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(canvas.activeSelf);
 		float x = P(Player.P01).transform.position.x;
 		Hold(KeyCode.F, 0.5f);
 		Assert.Equal(x, P(Player.P01).transform.position.x);
 
-		Host.Press(KeyCode.Escape);
-		Host.Step();
-		Host.Release(KeyCode.Escape);
+		PressOnce(KeyCode.Escape);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(canvas.activeSelf);
 		Hold(KeyCode.F, 0.5f);

@@ -37,9 +37,7 @@ public class MenuTests : GameTest
 
 	static void Tap(KeyCode key)
 	{
-		Host.Press(key);
-		Host.Step();
-		Host.Release(key);
+		PressOnce(key);
 		Host.Run(1.1f);
 	}
 
@@ -68,9 +66,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Description 3", description.text);
 		Tap(KeyCode.LeftArrow);
 
-		Host.Press(KeyCode.Return);
-		Host.Step();
-		Host.Release(KeyCode.Return);
+		PressOnce(KeyCode.Return);
 		Host.Run(0.5f);
 		Assert.True(Level(2).localScale.x > 2f);
 		Assert.Equal(0.5f, Level(1).localScale.x, 2);

@@ -21,9 +21,7 @@ public class PlayerMovesTests : GameTest
 		Host.Run(1.5f);
 		Transform fuel = P(Player.P01).transform.FindChild("Jetpack/Fuel");
 
-		Host.Press(KeyCode.Q);
-		Host.Step();
-		Host.Release(KeyCode.Q);
+		PressOnce(KeyCode.Q);
 		float tap = Peak(1.5f);
 		Host.Press(KeyCode.Q);
 		float held = Peak(1.5f);
@@ -61,9 +59,7 @@ public class PlayerMovesTests : GameTest
 		Assert.Equal(0f, Ball.rigidbody2D.velocity.x, 1);
 
 		PlaceBall(punch.position.x, punch.position.y);
-		Host.Press(KeyCode.A);
-		Host.Step();
-		Host.Release(KeyCode.A);
+		PressOnce(KeyCode.A);
 		Assert.True(Ball.rigidbody2D.velocity.x > 5f && Ball.rigidbody2D.velocity.y > 5f);
 		ParticleSystem kickParticles = Ball.transform.FindChild("KickParticles").GetComponent<ParticleSystem>();
 		Assert.Equal(Color.red, kickParticles.startColor);
