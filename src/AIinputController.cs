@@ -21,7 +21,7 @@ public class AIinputController : MonoBehaviour
         // +1 or -1 depending on which side the target goal lies.
         float myGoalDirection = Mathf.Sign(targetGoalPosition.x - transform.position.x);
         float ballDistanceX = ball.transform.position.x - transform.position.x;
-        float ballDistanceY = Mathf.Abs(ball.transform.position.y - transform.position.y);
+        float ballDistanceY = ball.transform.position.y - transform.position.y;
 
         //Firing
         if (punch.BallInRange(1f)) {

@@ -57,15 +57,15 @@ public class BallDeformation : MonoBehaviour {
         _newScale = Vector3.one;
         if ( speed > minSpeedForDeformation )
         {
-            // Rising squeezes the width, falling squeezes the height; at speed 15 of 20 the scale
-            // is 0.25.
+            // Rising squeezes the width, falling squeezes the height, down to minScalePercent; at
+            // speed 15 of 20 the scale is 0.5.
             if ( rb.velocity.y > 0 )
             {
-                _newScale.x = 1f - (speed / maxSpeedForDeformation);
+                _newScale.x = Mathf.Max(minScalePercent, 1f - (speed / maxSpeedForDeformation));
             }
             else
             {
-                _newScale.y = 1f - (speed / maxSpeedForDeformation);
+                _newScale.y = Mathf.Max(minScalePercent, 1f - (speed / maxSpeedForDeformation));
             }
         }
 

@@ -98,6 +98,7 @@ public class PlayerController : MonoBehaviour {
         fireWasPressed = false;
         isFlying = false;
         isDead = false;
+        StopAllCoroutines();
         direction = Vector2.zero;
         velocity = Vector2.zero;
         rigidbody2D.velocity = Vector2.zero;

@@ -27,7 +27,7 @@ public class VirtualAnyController : VirtualControllerBase {
 	}
 
 	public override bool GetJump() {
-		return  InputManager.ActiveDevice.Action1.State;
+		return  InputManager.ActiveDevice.Action1.WasPressed;
 	}
 
 	public override bool GetJumpDown() {
@@ -35,7 +35,7 @@ public class VirtualAnyController : VirtualControllerBase {
 	}
 
 	public override bool GetFire() {
-		return  InputManager.ActiveDevice.Action3.State;
+		return  InputManager.ActiveDevice.Action3.WasPressed;
 	}
 
 	public override bool GetFireDown() {

@@ -150,6 +150,7 @@ public class InputTests : GameTest
 
 		pad.SetState(InputControlType.Menu, 1f);
 		Host.Step();
+		Assert.True(!any.GetFire() && any.GetFireDown());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(UnityEngine.Object.FindObjectOfType<InGamePauseButton>().pauseCanvas.activeSelf);
 	}

@@ -47,6 +47,14 @@ public class MatchTests : GameTest
 		Assert.Equal(96f, BarWidth(p2Bar));
 		ScoreIntoP2Goal();
 		Assert.Equal(64f, BarWidth(p2Bar));
+
+		Host.Press(KeyCode.L);
+		Host.Run(0.2f);
+		P(Player.P02).Die();
+		P(Player.P02).DoReset();
+		Host.Release(KeyCode.L);
+		Host.Run(1f);
+		Assert.Single(P(Player.P02).GetComponent<Animator>().triggers, t => t == "Die");
 	}
 
 	[Fact]

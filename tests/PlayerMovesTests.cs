@@ -98,5 +98,8 @@ public class PlayerMovesTests : GameTest
 		PlaceBall(0f, -3.6f);
 		Host.Run(1f);
 		Assert.Equal(1f, sprite.localScale.x);
+		PlaceBall(0f, -3f, 0f, 25f);
+		Host.Run(0.85f);
+		Assert.Equal(0.5f, sprite.localScale.y, 2);
 	}
 }
