@@ -48,11 +48,9 @@ public class MatchTests : GameTest
 		ScoreIntoP2Goal();
 		Assert.Equal(64f, BarWidth(p2Bar));
 
-		Host.Press(KeyCode.L);
-		Host.Run(0.2f);
+		Hold(KeyCode.L, 0.2f);
 		P(Player.P02).Die();
 		P(Player.P02).DoReset();
-		Host.Release(KeyCode.L);
 		Host.Run(1f);
 		Assert.Single(P(Player.P02).GetComponent<Animator>().triggers, t => t == "Die");
 	}
